@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GoogleMobileAds;
-using GoogleMobileAds.Api;
-using GoogleMobileAds.Common;
 using ControlFreak2;
 
 /// <summary>

@@ -105,7 +105,7 @@ public class levelController : MonoBehaviour {
 		{
 				bombGameObjects.gameObject.transform.GetChild (bombGameobjectsCounter + 1).gameObject.SetActive (true);
 
-		Debug.Log (deliveryGameObjects.gameObject.transform.GetChild (deliveryGameobjectsCounter).gameObject.name);
+		Debug.Log (bombGameObjects.gameObject.transform.GetChild (bombGameobjectsCounter + 1).gameObject.name);
 		}
 	}
 	public void turnOnDeadBody()
