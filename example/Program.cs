@@ -23,7 +23,8 @@ public static class Program
 		Console.WriteLine("commands: click NAME | tap NAME | key escape | axis H V | hold/release/press NAME | goto NAME | wait SECONDS | show NAME | prefs | gizmos | video on|off | quit");
 		Command("wait 2");
 		for (string line; !Application.quit && (line = Console.ReadLine()) != null;)
-			Command(line.Trim());
+			try { Command(line.Trim()); }
+			catch (Exception e) when (e is FormatException or IndexOutOfRangeException) { Console.WriteLine("bad command: " + line); }
 	}
 
 	static void Command(string line)
@@ -38,7 +39,7 @@ public static class Program
 		case "tap" or "goto" when Find(arg) == null: Console.WriteLine("no object " + arg); return;
 		case "click": Click(arg); break;
 		case "tap": Tap(arg); break;
-		case "key": Input.keysDown.Add(KeyCode.Escape); break;
+		case "key" when arg == "escape": Input.keysDown.Add(KeyCode.Escape); break;
 		case "axis":
 			var values = arg.Split(' ').Select(float.Parse).ToArray();
 			Input.axes["Horizontal"] = values[0];
@@ -106,7 +107,9 @@ public static class Program
 
 	static Dictionary<string, string> State()
 	{
-		var state = Engine.objects.SelectMany(go => Describe(go, false)).ToDictionary(item => item.Key, item => item.Value);
+		var state = new Dictionary<string, string>();
+		foreach (var item in Engine.objects.SelectMany(go => Describe(go, false)))
+			state[item.Key] = item.Value;
 		foreach (var pref in PlayerPrefs.values)
 			state["prefs " + pref.Key] = pref.Value.ToString();
 		return state;
