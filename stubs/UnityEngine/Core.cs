@@ -131,7 +131,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 		public void Rotate(float x, float y, float z) => rotation = rotation * Quaternion.Euler(x, y, z);

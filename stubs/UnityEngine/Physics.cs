@@ -21,7 +21,7 @@ namespace UnityEngine
 		internal bool Live => enabled && gameObject.activeInHierarchy && !gameObject.destroyed;
 	}
 
-	public enum ForceMode { Force, Impulse }
+	public enum ForceMode { Impulse }
 
 	public class Rigidbody : Component
 	{
@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		public Quaternion rotation => transform.rotation;
 		public void MoveRotation(Quaternion rot) => transform.rotation = rot;
-		public void AddForce(Vector3 force, ForceMode mode) => velocity += force * ((mode == ForceMode.Impulse ? 1 : Time.deltaTime) / mass);
+		public void AddForce(Vector3 force, ForceMode mode) => velocity += force * (1 / mass);
 	}
 
 	public struct Ray
