@@ -120,9 +120,9 @@ public static class Program
 	// The object's state; in full, its scripts' plain fields and its children too.
 	static IEnumerable<KeyValuePair<string, string>> Describe(GameObject go, bool full)
 	{
-		var items = new List<(string, object)> { ("", go.activeSelf ? "on" : "off"), (" position", go.transform.position), (" rotation", go.transform.rotation.eulerAngles) };
-		if (items[2].Item2.Equals(Vector3.zero))
-			items.RemoveAt(2);
+		var items = new List<(string, object)> { ("", go.activeSelf ? "on" : "off"), (" position", go.transform.position) };
+		if (go.transform.rotation.eulerAngles != Vector3.zero)
+			items.Add((" rotation", go.transform.rotation.eulerAngles));
 		foreach (var c in go.GetComponents<Component>())
 		{
 			switch (c)

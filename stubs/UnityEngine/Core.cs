@@ -91,8 +91,8 @@ namespace UnityEngine
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && !o.destroyed);
-		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy && !o.destroyed);
+		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
 	}
 
 	public class Component : Object

@@ -17,8 +17,8 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
 
-		internal bool Contains(Vector3 p) => Enumerable.Range(0, 3).All(a => Math.Abs(p[a] - (transform.position + center)[a]) <= size[a] / 2);
-		internal bool Live => enabled && gameObject.activeInHierarchy && !gameObject.destroyed;
+		internal Vector3 Middle => transform.position + center;
+		internal bool Contains(Vector3 p) => Enumerable.Range(0, 3).All(a => Math.Abs(p[a] - Middle[a]) <= size[a] / 2);
 	}
 
 	public enum ForceMode { Impulse }
@@ -60,7 +60,7 @@ namespace UnityEngine
 	{
 		const float gravity = 9.81f;
 
-		static IEnumerable<BoxCollider> Boxes() => Engine.objects.ToArray().SelectMany(o => o.components.OfType<BoxCollider>()).Where(b => b.Live);
+		static IEnumerable<BoxCollider> Boxes() => Engine.objects.ToArray().SelectMany(o => o.components.OfType<BoxCollider>()).Where(b => b.enabled && b.gameObject.activeInHierarchy);
 
 		// The nearest solid box on the ray; triggers are not hit.
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
@@ -72,7 +72,7 @@ namespace UnityEngine
 				float near = 0, far = best;
 				for (int a = 0; a < 3 && near <= far; a++)
 				{
-					float o = ray.origin[a], d = ray.direction[a], c = (box.transform.position + box.center)[a], h = box.size[a] / 2;
+					float o = ray.origin[a], d = ray.direction[a], c = box.Middle[a], h = box.size[a] / 2;
 					if (Math.Abs(d) < 1e-6f)
 					{
 						if (Math.Abs(o - c) > h) near = float.PositiveInfinity;
@@ -93,7 +93,7 @@ namespace UnityEngine
 
 		internal static void Simulate(float dt)
 		{
-			foreach (var body in Engine.objects.ToArray().Where(o => o.activeInHierarchy && !o.destroyed).Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null))
+			foreach (var body in Engine.objects.ToArray().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null))
 			{
 				if (body.useGravity)
 					body.velocity.y -= gravity * dt;

@@ -33,7 +33,10 @@ namespace UnityEngine
 			file = path;
 			if (File.Exists(path))
 				foreach (var line in File.ReadAllLines(path))
-					values[line.Split('=')[0]] = int.Parse(line.Split('=')[1]);
+				{
+					var pair = line.Split('=');
+					values[pair[0]] = int.Parse(pair[1]);
+				}
 		}
 	}
 
