@@ -42,7 +42,7 @@ public class gameplayController : MonoBehaviour
 	{
 		// Runs in Awake, before Start defaults the level preference to 1. The level preference is
 		// 1-based against the prefab array.
-		loadedLevelGameObject = Instantiate (levelsPrefabs [PlayerPrefs.GetInt (levelToLoadPreferences) - 1]) as GameObject;
+		loadedLevelGameObject = Instantiate (levelsPrefabs [PlayerPrefs.GetInt (levelToLoadPreferences) - 1]);
 		if(PlayerPrefs.GetInt(levelToLoadPreferences) == 1)
 		{
 			// Tutorial images are shown only on level 1.

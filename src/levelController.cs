@@ -85,7 +85,7 @@ public class levelController : MonoBehaviour {
 		}
 		int sub = deliverablethingsforprogress - deliveryThings;
 		// Example: 3 items with 1 delivered gives 1 / 3 ≈ 0.33.
-		progress =(float) sub / (float)deliverablethingsforprogress;
+		progress =(float) sub / deliverablethingsforprogress;
 		progressBarImage.fillAmount = progress;
 	}
 	public void updateBombThings()
