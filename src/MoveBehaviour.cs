@@ -317,15 +317,13 @@ public class MoveBehaviour : GenericBehaviour
 		Vector3 right = new Vector3(forward.z, 0, -forward.x);
 		Vector3 targetDirection;
 		targetDirection = forward * vertical + right * horizontal;
-		// Lerp current direction to calculated target direction.
-		float turn_smoothing = behaviourManager.turnSmoothing;
 		// Skips rotation with no input; LookRotation of a zero vector has no defined direction.
 		if(behaviourManager.IsMoving() && targetDirection != Vector3.zero)
 		{
 			// Create a new target rotation
 			Quaternion targetRotation = Quaternion.LookRotation(targetDirection);
 			// Lerp current rotation to target rotation
-			Quaternion newRotation = Quaternion.Slerp(gameObject.GetComponent<Rigidbody>().rotation, targetRotation, turn_smoothing * Time.deltaTime);
+			Quaternion newRotation = Quaternion.Slerp(gameObject.GetComponent<Rigidbody>().rotation, targetRotation, behaviourManager.turnSmoothing * Time.deltaTime);
 			// Rotate the character to new rotation.
 			gameObject.GetComponent<Rigidbody>().MoveRotation(newRotation);
 			behaviourManager.SetLastDirection(targetDirection);
