@@ -128,8 +128,8 @@ public class gameplayController : MonoBehaviour
 	{
 		// A time kit adds one fifth of the full time, capped at the full time. Example: 110 total
 		// adds 22.
-		float addingTimePercentage = levelTimers [PlayerPrefs.GetInt (levelToLoadPreferences) - 1] / 5;
-		currentLevelTimer += addingTimePercentage;
+		float addedTime = levelTimers [PlayerPrefs.GetInt (levelToLoadPreferences) - 1] / 5;
+		currentLevelTimer += addedTime;
 		if (currentLevelTimer > levelTimers [PlayerPrefs.GetInt (levelToLoadPreferences) - 1]) 
 		{
 			currentLevelTimer = levelTimers [PlayerPrefs.GetInt (levelToLoadPreferences) - 1];
