@@ -83,9 +83,9 @@ public class levelController : MonoBehaviour {
 				replacementBodies.gameObject.transform.GetChild (repbody).gameObject.SetActive (true);
 			}
 		}
-		int sub = deliverablethingsforprogress - deliveryThings;
+		int delivered = deliverablethingsforprogress - deliveryThings;
 		// Example: 3 items with 1 delivered gives 1 / 3 ≈ 0.33.
-		progress =(float) sub / deliverablethingsforprogress;
+		progress =(float) delivered / deliverablethingsforprogress;
 		progressBarImage.fillAmount = progress;
 	}
 	public void updateBombThings()
