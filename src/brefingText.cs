@@ -6,7 +6,7 @@ public class brefingText : MonoBehaviour {
 	public string[] MissionStatements;
 	private string brefingtext;
 	public Text brefingTextGameObject;
-	private string tempString;
+	private string typedText;
 	private int i;
 	public GameObject typingsound;
 	// Use this for initialization
@@ -27,9 +27,9 @@ public class brefingText : MonoBehaviour {
 	{
 		if (i < brefingtext.Length)
 		{
-			tempString += brefingtext [i];
+			typedText += brefingtext [i];
 			i++;
-			brefingTextGameObject.text = tempString;
+			brefingTextGameObject.text = typedText;
 		}
 		else
 		{

@@ -36,7 +36,7 @@ public class mainmenuUI : MonoBehaviour {
     Vector2 startingTouchPosition, movingTouchPosition, endingTouchPosition;
     float distance;
 
-    private int playbuttons;
+    private int shownButtons;
     int unlockLevel;
     static bool isShow = false;
     static int levelShow = 0;
@@ -111,10 +111,10 @@ public class mainmenuUI : MonoBehaviour {
     //--   display buttons
     void displayButtons()
     {
-        if (playbuttons < animatButtons.Length)
+        if (shownButtons < animatButtons.Length)
         {
-            animatButtons[playbuttons].SetActive(true);
-            playbuttons++;
+            animatButtons[shownButtons].SetActive(true);
+            shownButtons++;
         }
         else
         {
